@@ -7,7 +7,6 @@ using ESRI.ArcGIS.Framework;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
 using ESRI.ArcGIS.SystemUI;
-using MilaTro.Engine.PrileNor.Services.Classes_and_Properties;
 using MilaTro.Engine.PrileNor.Services.Helpers;
 using MilaTro.Engine.PrileNor.Services.Search.Request;
 using MilaTro.Engine.PrileNor.Services.Search.Request.Neighbor;
@@ -91,6 +90,8 @@ namespace MilaTro.Engine.PrileNor.Services.GetCoordTool
             {
             }
         }
+
+        static partial void InitializeTool(SelectorTool tool);
 
         #region Overriden Class Methods
 

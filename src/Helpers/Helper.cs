@@ -17,7 +17,7 @@ using MilaTro.Engine.PrileNor.Services.Search.Request;
 using System.Reflection;
 using System.ComponentModel;
 using MilaTro.Engine.PrileNor.Services.Search.Request.Address;
-using GisSharpBlog.NetTopologySuite.IO;
+using NetTopologySuite.IO;
 using MilaTro.Engine.PrileNor.Services.Search.Request.Lands;
 using MilaTro.Engine.PrileNor.Services.Search.Request.Neighbor;
 using MilaTro.Engine.PrileNor.Services.Search.Request.Forest;
@@ -986,7 +986,7 @@ namespace MilaTro.Engine.PrileNor.Services.Helpers
                 WKTReader wktReader = new WKTReader();
                 // NetTopologySuite parses the text. Any parse error is swallowed and produces a
                 // null result.
-                GeoAPI.Geometries.IGeometry ntsGeom = wktReader.Read(wkt);
+                NetTopologySuite.Geometries.Geometry ntsGeom = wktReader.Read(wkt);
                 WKBWriter wkbWriter = new WKBWriter();
                 geometryBlob = wkbWriter.Write(ntsGeom);
             }

@@ -31,6 +31,8 @@ namespace RuntimeHandles
             bnt(this);
         }
 
+        static partial void bnt(MetadataResolver resolver);
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         static MetadataResolver()
         {

@@ -22,6 +22,8 @@ namespace RuntimeSupport
             bnn(this);
         }
 
+        static partial void bnn(RuntimeInitializer initializer);
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         static RuntimeInitializer()
         {

@@ -15,6 +15,8 @@ namespace MilaTro.Engine.PrileNor.Services.WPF
         private string _mVersion;
         private string _mOwn;
         private string _mAppType;
+        static partial void InteropHelper(AboutWindow window);
+
         /// <summary>
         /// Fills the labels from AppConfig; any exception while reading or assigning is swallowed
         /// and leaves the labels empty.

@@ -238,7 +238,7 @@ namespace MilaTro.Engine.PrileNor.Services.WPF
                 try
                 {
                     UID uid = new UIDClass();
-                    uid.Value = typeof(SelectLocationTool).GUID.ToString("B");
+                    uid.Value = typeof(GetCoordTool.SelectorTool).GUID.ToString("B");
                     ICommandItem commandItem = this.m_application.Document.CommandBars.Find(uid, false, false) as ICommandItem;
                     // The current tool is remembered so it can be restored when the toggle is
                     // released.

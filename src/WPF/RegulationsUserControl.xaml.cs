@@ -1,5 +1,6 @@
 using ESRI.ArcGIS.Display;
 using NetTopologySuite.Geometries;
+using MilaTro.Engine.PrileNor.Services.Authentication.Application;
 using MilaTro.Engine.PrileNor.Services.Authentication.Regulations;
 using MilaTro.Engine.PrileNor.Services.Search.GEO;
 using MilaTro.Engine.PrileNor.Services.Search.Request.Authentication;
@@ -32,6 +33,15 @@ namespace MilaTro.Engine.PrileNor.Services.WPF
         public RegulationsUserControl()
         {
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// Keeps the user's record, to which the accepted list is added, and shows the list.
+        /// </summary>
+        public RegulationsUserControl(ApplicationPrileNorUser user, BindingList<Regulation> regulations) : this()
+        {
+            userRegulation = new UserRegulation { userUUID = user.userUUID, appName = user.appName, version = user.version };
+            lvDataBinding.ItemsSource = regulations;
         }
 
         /// <summary>

@@ -1,7 +1,6 @@
 using System.IO;
 using System.Runtime.Serialization.Json;
 using MilaTro.Engine.PrileNor.Services.Authentication;
-using MilaTro.Engine.UI;
 
 namespace MilaTro.Engine.PrileNor.Services.Search.Request.Authentication
 {

@@ -1,5 +1,4 @@
 using System.Runtime.Serialization;
-using MilaTro.Engine.PrileNor.Core;
 
 namespace MilaTro.Engine.PrileNor.Services.Search.Request.Lands
 {

@@ -1,6 +1,4 @@
 using System.Runtime.Serialization;
-using MilaTro.Engine.UI;
-using MilaTro.Engine.MapService;
 
 namespace MilaTro.Engine.PrileNor.Services.Search.Request.Maps
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using MilaTro.Engine.PrileNor.Services.Search.Request.Authentication;
-using MilaTro.Engine.UI;
 namespace MilaTro.Engine.PrileNor.Services.Search.Request.Maps
 {
     /// <summary>
