@@ -163,8 +163,6 @@ namespace ESRI.ArcGIS.Carto
     /// <summary>A WMTS layer: connects to the layer named in the connection's LayerName.</summary>
     public class WMTSLayerClass : LayerBase, IWMTSLayer
     {
-        public string Identifier { get; private set; }
-
         public bool Connect(IName name)
         {
             var properties = ((IWMTSConnectionName)name).ConnectionProperties;
@@ -175,7 +173,6 @@ namespace ESRI.ArcGIS.Carto
                 IWMTSLayerDescription layer = description.get_LayerDescription(i);
                 if (layer.Identifier == layerName)
                 {
-                    Identifier = layer.Identifier;
                     Name = layer.Title;
                     Visible = true;
                     return true;

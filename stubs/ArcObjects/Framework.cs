@@ -206,7 +206,7 @@ namespace ESRI.ArcGIS.ArcMapUI
                 if (type == null) return null;
                 var definition = (IDockableWindowDef)Activator.CreateInstance(type);
                 definition.OnCreate(this);
-                windows[guid] = window = new DockableWindow(definition);
+                windows[guid] = window = new DockableWindow();
             }
             return window;
         }
@@ -214,8 +214,6 @@ namespace ESRI.ArcGIS.ArcMapUI
         public class DockableWindow : IDockableWindow
         {
             bool visible;
-            public DockableWindow(IDockableWindowDef definition) { Definition = definition; }
-            public IDockableWindowDef Definition { get; }
             public void Show(bool show) { visible = show; }
             public bool IsVisible() => visible;
         }
