@@ -203,7 +203,7 @@ namespace ESRI.ArcGIS.Geodatabase
         public IFeatureCursor Insert(bool useBuffering) => new InsertCursor(this, useBuffering);
         public int FeatureCount(object queryFilter) => features.Count;
         public IFeature GetFeature(int oid) => features.FirstOrDefault(f => f.OID == oid) ?? throw new COMException("No feature with OID " + oid);
-        public void Delete() { workspace.classes.Remove(Name); }
+        public void Delete() { workspace.classes.Remove(Name); features.Clear(); }
 
         /// <summary>All features' shapes together, or an empty envelope.</summary>
         public IEnvelope Extent

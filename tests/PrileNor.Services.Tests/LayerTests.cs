@@ -65,6 +65,21 @@ namespace PrileNor.Services.Tests
             Assert.Null(points.GetFeature(1).Shape);
         }
 
+        [Fact]
+        public void TheOldClassIsDroppedOnlyWithDeleteLayer()
+        {
+            IWorkspace workspace = Helper.createTempWorkspace();
+            var lands = new BindingList<Land> { new Land { plotWkt = PlotA } };
+            IFeatureClass first = Helper.GetFeatureClass(workspace, "layerName", false, esriGeometryType.esriGeometryPolygon, map);
+            Helper.ImportData(first, map, lands);
+            IFeatureClass second = Helper.GetFeatureClass(workspace, "layerName", false, esriGeometryType.esriGeometryPolygon, map);
+            Assert.Equal(1, first.FeatureCount(null));
+
+            Helper.ImportData(second, map, lands);
+            Helper.GetFeatureClass(workspace, "layerName", true, esriGeometryType.esriGeometryPolygon, map);
+            Assert.Equal(0, second.FeatureCount(null));
+        }
+
         static Neighbor Reply(string createType) => new Neighbor
         {
             data = new MilaTro.Engine.PrileNor.Services.Search.Request.Neighbor.ExtendedData
