@@ -123,8 +123,8 @@ namespace PrileNorServices
                 case "NeighborRequestUrl": return Neighbor(request);
                 case "AuthenticationRequestUrl": return Authenticate(request);
                 case "RegulationsRequestUrl": return Result("true", new JArray(Regulations(request)));
-                case "IsConfirmRequestUrl": return Result("true", new JArray(Regulations(request).Where(r => !Confirmed(request).Contains((int)r["id"]))));
-                case "UserConfirmRegulationRequestUrl": return Result("true", new JArray(Regulations(request).Where(r => Confirmed(request).Contains((int)r["id"]))));
+                case "IsConfirmRequestUrl": return Result("true", new JArray(Regulations(request, confirmedOnes: false)));
+                case "UserConfirmRegulationRequestUrl": return Result("true", new JArray(Regulations(request, confirmedOnes: true)));
                 case "ConfirmRequestUrl": return Confirm(request);
                 case "MapRequestUrl": return Result(true, Maps((string)request["appName"]));
                 default: return Commercial(request);
@@ -199,10 +199,13 @@ namespace PrileNorServices
 
         bool KnownUser(string uuid) => data["users"].Any(u => (string)u["uuid"] == uuid);
 
-        HashSet<int> Confirmed(JObject request)
+        /// <summary>The app's regulations that the user has, or has not, confirmed.</summary>
+        IEnumerable<JToken> Regulations(JObject request, bool confirmedOnes)
         {
+            HashSet<int> ids;
             lock (confirmed)
-                return confirmed.TryGetValue((string)request["userUUID"] ?? "", out HashSet<int> ids) ? new HashSet<int>(ids) : new HashSet<int>();
+                ids = confirmed.TryGetValue((string)request["userUUID"] ?? "", out HashSet<int> kept) ? new HashSet<int>(kept) : new HashSet<int>();
+            return Regulations(request).Where(r => ids.Contains((int)r["id"]) == confirmedOnes);
         }
 
         /// <summary>Records the user's confirmation of the regulations sent.</summary>
