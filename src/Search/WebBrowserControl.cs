@@ -62,15 +62,19 @@ namespace MilaTro.Engine.PrileNor.Services.Search
             try
             {
                 // This read throws until setApplication has run and a document exists. The catch
-                // then retries every second until it succeeds.
+                // then retries every second, in a new task so the stack does not grow, until it
+                // succeeds.
                 ICommandBars commandBars = application.Document.CommandBars;
                 Thread.Sleep(5000);
                 getWebsiteOnError();
             }
             catch
             {
-                Thread.Sleep(1000);
-                timerMethod();
+                Task.Factory.StartNew(() =>
+                {
+                    Thread.Sleep(1000);
+                    timerMethod();
+                });
             }
         }
 
@@ -99,14 +103,15 @@ namespace MilaTro.Engine.PrileNor.Services.Search
                 // The slash replacement runs on the whole page after both substitutions, not only
                 // on the inserted paths.
                 html = html.Replace("${backgroundUrl}", backgroundFolder).Replace(@"\", "/");
-                // firstLoad is shared with getWebsite, so only the first page shown, online or
-                // offline, waits 30 seconds.
-                if (firstLoad)
+                // firstLoad is shared with getWebsite, so only the first page that the start loads
+                // off the UI thread, online or offline, waits 30 seconds; the page is set on the UI
+                // thread.
+                if (firstLoad && webSite.InvokeRequired)
                 {
                     Thread.Sleep(30000);
                     firstLoad = false;
                 }
-                webSite.webBrowser1.DocumentText = html;
+                webSite.Invoke(new Action(() => webSite.webBrowser1.DocumentText = html));
             }
         }
 
@@ -169,12 +174,12 @@ namespace MilaTro.Engine.PrileNor.Services.Search
                 // offline page is not shown.
                 if (websiteResult.result)
                 {
-                    if (firstLoad)
+                    if (firstLoad && webSite.InvokeRequired)
                     {
                         Thread.Sleep(30000);
                         firstLoad = false;
                     }
-                    webSite.webBrowser1.DocumentText = websiteResult.data;
+                    webSite.Invoke(new Action(() => webSite.webBrowser1.DocumentText = websiteResult.data));
                 }
             }
             catch (Exception e)

@@ -35,6 +35,14 @@ namespace PrileNor.Services.Tests
             services.Extension.ShowToolbar2(toolbar, toolbar.IsVisible());
             Assert.Equal(esriCommandStyles.esriCommandStyleIconAndText, Find(typeof(MainToolbar)).Style);
             Assert.True(toolbar.IsVisible());
+
+            // Once the extension has shut down there is no toolbar to dock: the retries end.
+            var stopped = new PrileNorServicesExtension();
+            object hook = services.Application;
+            stopped.Startup(ref hook);
+            stopped.Shutdown();
+            Assert.True(System.Threading.Tasks.Task.Run(stopped.ShowToolbar).Wait(5000));
+            Assert.True(System.Threading.Tasks.Task.Run(() => stopped.ShowToolbar2(toolbar, true)).Wait(5000));
         }
 
         [Fact]

@@ -124,10 +124,14 @@ namespace PrileNor.Services {
             }
             catch {
                 // Any failure, including a null toolbar from Find while the host is not ready,
-                // retries after 1 second. There is no retry limit, so if the toolbar never appears
-                // this recursion keeps going and the stack grows with each attempt.
-                Thread.Sleep(1000);
-                ShowToolbar();
+                // retries after 1 second in a new task, so the stack does not grow. Once Shutdown
+                // has cleared the application there is nothing to dock and the retries end.
+                if(m_activeApp == null)
+                    return;
+                var dummy = System.Threading.Tasks.Task.Factory.StartNew(() => {
+                    Thread.Sleep(1000);
+                    ShowToolbar();
+                });
             }
         }
         public void ShowToolbar2(ICommandBar toolbar, bool isVisible) {
@@ -156,10 +160,14 @@ namespace PrileNor.Services {
                 }
             }
             catch {
-                // Same unbounded retry as in ShowToolbar, passing the original toolbar and
-                // visibility state along.
-                Thread.Sleep(1000);
-                ShowToolbar2(toolbar, isVisible);
+                // Same retry as in ShowToolbar, passing the original toolbar and visibility state
+                // along.
+                if(m_activeApp == null)
+                    return;
+                var dummy = System.Threading.Tasks.Task.Factory.StartNew(() => {
+                    Thread.Sleep(1000);
+                    ShowToolbar2(toolbar, isVisible);
+                });
             }
         }
 
