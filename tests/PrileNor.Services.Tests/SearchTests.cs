@@ -41,6 +41,7 @@ namespace PrileNor.Services.Tests
             string json = Search("Kraków").getSearchData();
             Assert.Equal("{\"query\":\"Kraków\",\"point\":{\"x\":21,\"y\":52} , \"bbox\":{\"minLat\":49,\"maxLat\":55,\"minLon\":14,\"maxLon\":24},\"filter\": {}}", json);
 
+            Assert.StartsWith("{\"query\":\"ul. \\\"Floriańska\\\" 5\\\\a\",", Search("ul. \"Floriańska\" 5\\a").getSearchData());
             Assert.Null(Search("").getSearchData());
             Assert.DoesNotContain("bbox", new SearchData("Kraków", null, new PointClass { X = 21, Y = 52 }, null).getSearchData());
         }

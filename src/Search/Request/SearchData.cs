@@ -119,8 +119,8 @@ namespace MilaTro.Engine.PrileNor.Services.Search.Request
 			{
 				return null;
 			}
-			// The query is inserted without escaping, so a quote in it ends the JSON string.
-			text += "\"query\":\"" + query + "\"";
+			// Backslashes and quotes in the query are escaped, so they stay inside the JSON string.
+			text += "\"query\":\"" + query.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"";
 			if (!String.IsNullOrEmpty(getCenter()))
 			{
 				text = text + "," + getCenter();
