@@ -79,10 +79,9 @@ namespace MilaTro.Engine.PrileNor.Services.Authentication
             String result = String.Empty;
             try
             {
-                // FromTypes returns one serializer per type passed, so index 0 is the one for
-                // AutorizationInfo; XmlRoot makes the root element "AuthorizationInfo", not the
-                // class name.
-                XmlSerializer xmlSerializer = (XmlSerializer)System.Xml.Serialization.XmlSerializer.FromTypes(new Type[] { typeof(AutorizationInfo) })[0];
+                // This constructor reuses the serializer it generated for the type; XmlRoot makes
+                // the root element "AuthorizationInfo", not the class name.
+                XmlSerializer xmlSerializer = new XmlSerializer(typeof(AutorizationInfo));
                 stream = new MemoryStream(500);
                 xmlSerializer.Serialize(stream, a);
                 stream.Flush();
@@ -120,7 +119,7 @@ namespace MilaTro.Engine.PrileNor.Services.Authentication
             AutorizationInfo result = null;
             try
             {
-                XmlSerializer xmlSerializer = (XmlSerializer)System.Xml.Serialization.XmlSerializer.FromTypes(new Type[] { typeof(AutorizationInfo) })[0];
+                XmlSerializer xmlSerializer = new XmlSerializer(typeof(AutorizationInfo));
                 stream = new MemoryStream(500);
                 Object o = null;
                 using (StreamWriter writer = new StreamWriter(stream))

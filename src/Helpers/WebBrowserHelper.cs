@@ -32,9 +32,13 @@ namespace MilaTro.Engine.PrileNor.Services.Helpers
             // The cast assumes the property is only attached to a WebBrowser; on any other element
             // it throws InvalidCastException.
             var webBrowser = (WebBrowser) dependencyObject;
-            // Every change, including one to null, navigates again, so setting the same text twice
-            // is not a no-op.
-            webBrowser.NavigateToString((string) e.NewValue);
+            // Every change navigates again, so setting the same text twice is not a no-op. A null or
+            // empty text, which NavigateToString refuses, shows a blank page.
+            var body = (string) e.NewValue;
+            if (string.IsNullOrEmpty(body))
+                webBrowser.Navigate("about:blank");
+            else
+                webBrowser.NavigateToString(body);
         }
     }
 }

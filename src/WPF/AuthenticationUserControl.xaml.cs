@@ -57,7 +57,7 @@ namespace MilaTro.Engine.PrileNor.Services.WPF
                 if (string.IsNullOrEmpty(Properties.Settings.Default.PrileNorUser) == false)
                 {
                     PrileNorUser =
-                        AutorizationInfo.DeSerialize(Properties.Settings.Default.PrileNorUser);
+                        AutorizationInfo.DeSerialize(Properties.Settings.Default.PrileNorUser) ?? new AutorizationInfo();
                     txtUzytkownik.Text = PrileNorUser.User;
                     txtHaslo.Password = PrileNorUser.Password;
                     buttonZaloguj.Focus();

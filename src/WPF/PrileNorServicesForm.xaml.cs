@@ -730,7 +730,7 @@ namespace MilaTro.Engine.PrileNor.Services.WPF
                 Display display = listBoxItem.Content as Display;
                 // The row's Display is matched by reference against the stored response list.
                 MapDataResponse response = mapsResult.data.First(x => x.display == display);
-                if (unavailableMaps.Contains(response)) { MessageBox.Show("Błąd. Mapa tymczasowo niedostępna.", AppConfig.AppName, MessageBoxButton.OK, MessageBoxImage.Exclamation); (sender as RadioButton).IsChecked = false; return; }
+                if (unavailableMaps.Contains(response) || !mapLayers.ContainsKey(response)) { MessageBox.Show("Błąd. Mapa tymczasowo niedostępna.", AppConfig.AppName, MessageBoxButton.OK, MessageBoxImage.Exclamation); (sender as RadioButton).IsChecked = false; return; }
                 ILayer layer = mapLayers[response];
                 bool setDefaultExtent = false;
                 IMap map = (m_application.Document as IMxDocument).FocusMap;

@@ -71,8 +71,7 @@ namespace PrileNor.Services
         {
             get
             {
-                // The "&amp;" is kept literally in the string; it is not decoded to "&" here.
-                return "https://prilenor.example/login?utm_source=arcgis&amp;utm_medium=link/";
+                return "https://prilenor.example/login?utm_source=arcgis&utm_medium=link/";
             }
         }
 
@@ -80,7 +79,7 @@ namespace PrileNor.Services
         {
             get
             {
-                return "https://prilenor.example/?utm_source=arcgis&amp;utm_medium=link/";
+                return "https://prilenor.example/?utm_source=arcgis&utm_medium=link/";
             }
         }
 

@@ -63,6 +63,7 @@ namespace MilaTro.Engine.PrileNor.Services.Search.Request
                 }
                 else
                 {
+                    httpWebResponse.Close();
                     throw new WebException("Brak połączenia z usługą.");
                 }
             }
