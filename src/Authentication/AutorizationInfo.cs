@@ -90,7 +90,7 @@ namespace MilaTro.Engine.PrileNor.Services.Authentication
                 stream.Seek(0L, SeekOrigin.Begin);
                 using (StreamReader reader = new StreamReader(stream))
                 {
-                    result = (String)reader.ReadToEnd();
+                    result = reader.ReadToEnd();
                     reader.Close();
                 }
                 stream.Close();

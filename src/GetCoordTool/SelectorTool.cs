@@ -128,12 +128,12 @@ namespace MilaTro.Engine.PrileNor.Services.GetCoordTool
                 if (flag)
                 {
                     base.m_checked = true;
-                    (PrileNorServicesForm.Instance as PrileNorServicesForm).selector.IsChecked = true;
+                    PrileNorServicesForm.Instance.selector.IsChecked = true;
                 }
                 else
                 {
                     base.m_checked = false;
-                    (PrileNorServicesForm.Instance as PrileNorServicesForm).selector.IsChecked = false;
+                    PrileNorServicesForm.Instance.selector.IsChecked = false;
                 }
             }
             catch
@@ -214,7 +214,7 @@ namespace MilaTro.Engine.PrileNor.Services.GetCoordTool
                     // clicks.
                     if (workspace == null)
                     {
-                        workspace = (IWorkspace)(PrileNorServicesForm.Instance as PrileNorServicesForm).WorkspaceTMP;
+                        workspace = PrileNorServicesForm.Instance.WorkspaceTMP;
                     }
                     IFeatureLayer featureLayer = null;
                     List<PlotProperty> list = new List<PlotProperty>();
@@ -289,7 +289,7 @@ namespace MilaTro.Engine.PrileNor.Services.GetCoordTool
             {
                 // Checked reads the form's toggle rather than m_checked, so the form is the source
                 // of truth; IsChecked.Value throws if the nullable toggle has no value.
-                bool @checked = (PrileNorServicesForm.Instance as PrileNorServicesForm).selector.IsChecked.Value;
+                bool @checked = PrileNorServicesForm.Instance.selector.IsChecked.Value;
                 return @checked;
             }
         }
@@ -303,7 +303,7 @@ namespace MilaTro.Engine.PrileNor.Services.GetCoordTool
             get
             {
                 // The tool is available only while a user is logged in on the form.
-                bool enabled = (PrileNorServicesForm.Instance as PrileNorServicesForm).UserLogged;
+                bool enabled = PrileNorServicesForm.Instance.UserLogged;
                 return enabled;
             }
         }
@@ -322,7 +322,7 @@ namespace MilaTro.Engine.PrileNor.Services.GetCoordTool
                 // Deactivating clears both the tool's flag and the form's toggle before the base
                 // deactivation runs; a failure here is logged and does not stop deactivation.
                 base.m_checked = false;
-                (PrileNorServicesForm.Instance as PrileNorServicesForm).selector.IsChecked = false;
+                PrileNorServicesForm.Instance.selector.IsChecked = false;
             }
             catch (Exception ex)
             {

@@ -49,7 +49,7 @@ namespace MilaTro.Engine.PrileNor.Services.Helpers
             IWorkspaceFactory workspaceFactory = new InMemoryWorkspaceFactoryClass();
             // The empty first argument is the parent directory. An in-memory factory does not use
             // it, and the returned name still has to be opened before it can be used.
-            IWorkspaceName workspaceName = (IWorkspaceName)workspaceFactory.Create("", "PrileNorServicesWorkspace", null, 0);
+            IWorkspaceName workspaceName = workspaceFactory.Create("", "PrileNorServicesWorkspace", null, 0);
             workspaceName.BrowseName = "PrileNorServicesWorkspace";
             IName name = (IName)workspaceName;
             IWorkspace InMemoryWorkspace = (IWorkspace)name.Open();
@@ -1004,7 +1004,7 @@ namespace MilaTro.Engine.PrileNor.Services.Helpers
             IGeometry geometry = null;
             // The factory builds an ArcObjects geometry from the WKB bytes. A null array throws at
             // GetLength, before the factory is called.
-            IGeometryFactory3 sqlServerGeometryFactory = new GeometryEnvironmentClass() as IGeometryFactory3;
+            IGeometryFactory3 sqlServerGeometryFactory = new GeometryEnvironmentClass();
             Int32 sqlGeomLength = wkb.GetLength(0);
             int numBytesRead;
             sqlServerGeometryFactory.CreateGeometryFromWkbVariant(wkb, out geometry, out numBytesRead);

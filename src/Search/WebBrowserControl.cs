@@ -197,7 +197,7 @@ namespace MilaTro.Engine.PrileNor.Services.Search
                 // navigation is cancelled.
                 foreach (var item in allowedUrls)
                 {
-                    if (e.Url.AbsoluteUri.ToString().StartsWith(item))
+                    if (e.Url.AbsoluteUri.StartsWith(item))
                     {
                         e.Cancel = false;
                         return;

@@ -27,7 +27,7 @@ namespace MilaTro.Engine.PrileNor.Services.WPF
             InitializeComponent();
             try
             {
-                IApplication pApp = (IApplication)AppConfig.ArcGisApplication;
+                IApplication pApp = AppConfig.ArcGisApplication;
                 IntPtr hWnd = new IntPtr(pApp.hWnd);
                 // Setting the Win32 owner handle ties this WPF window to the host application's
                 // window, so it stays above it and CenterOwner has a window to centre on.
@@ -64,7 +64,7 @@ namespace MilaTro.Engine.PrileNor.Services.WPF
             InitializeComponent();
             try
             {
-                IApplication pApp = (IApplication)AppConfig.ArcGisApplication;
+                IApplication pApp = AppConfig.ArcGisApplication;
                 IntPtr hWnd = new IntPtr(pApp.hWnd);
                 WindowInteropHelper wih = new WindowInteropHelper(this) { Owner = hWnd };
                 WindowStartupLocation = WindowStartupLocation.CenterOwner;
@@ -95,7 +95,7 @@ namespace MilaTro.Engine.PrileNor.Services.WPF
         private void AddressHyperlink_RequestNavigate(object sender, System.Windows.Navigation.RequestNavigateEventArgs e)
         {
             // Opens the configured address rather than the hyperlink's NavigateUri.
-            Process.Start((string)AppConfig.PrileNorAddressUrl);
+            Process.Start(AppConfig.PrileNorAddressUrl);
         }
 
         /// <summary>

@@ -26,7 +26,7 @@ namespace MilaTro.Engine.PrileNor.Services.WPF
             InitializeComponent();
             try
             {
-                var app = (IApplication) AppConfig.ArcGisApplication;
+                var app = AppConfig.ArcGisApplication;
                 var helper = new System.Windows.Interop.WindowInteropHelper(this);
                 helper.Owner = new System.IntPtr(app.hWnd);
                 WindowStartupLocation = WindowStartupLocation.CenterOwner;
@@ -43,7 +43,7 @@ namespace MilaTro.Engine.PrileNor.Services.WPF
             _version = version;
             try
             {
-                var app = (IApplication) AppConfig.ArcGisApplication;
+                var app = AppConfig.ArcGisApplication;
                 var helper = new System.Windows.Interop.WindowInteropHelper(this);
                 helper.Owner = new System.IntPtr(app.hWnd);
                 WindowStartupLocation = WindowStartupLocation.CenterOwner;

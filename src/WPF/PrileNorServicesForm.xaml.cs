@@ -36,7 +36,7 @@ namespace MilaTro.Engine.PrileNor.Services.WPF
 			{
 				if(tempWorkspace == null)
 				{
-                    tempWorkspace = Helper.createTempWorkspace() as IWorkspace;
+                    tempWorkspace = Helper.createTempWorkspace();
                 }
 				return tempWorkspace;
 			}
@@ -81,7 +81,7 @@ namespace MilaTro.Engine.PrileNor.Services.WPF
         private Action? showAboutAction = null;
         public void checkSelector(bool p)
         {
-            ((PrileNorServicesForm)Instance).selector.IsChecked = p;
+            Instance.selector.IsChecked = p;
         }
         //================================================================================     
         private PrileNorServicesForm()
@@ -239,7 +239,7 @@ namespace MilaTro.Engine.PrileNor.Services.WPF
                 {
                     UID uid = new UIDClass();
                     uid.Value = typeof(GetCoordTool.SelectorTool).GUID.ToString("B");
-                    ICommandItem commandItem = this.m_application.Document.CommandBars.Find(uid, false, false) as ICommandItem;
+                    ICommandItem commandItem = this.m_application.Document.CommandBars.Find(uid, false, false);
                     // The current tool is remembered so it can be restored when the toggle is
                     // released.
                     this.lastTool = this.m_application.CurrentTool;
@@ -812,7 +812,7 @@ namespace MilaTro.Engine.PrileNor.Services.WPF
             try
             {
                 // The same code is tried first as a projected system and then as a geographic one.
-                return spatialReferenceFactory.CreateProjectedCoordinateSystem((int)kod);
+                return spatialReferenceFactory.CreateProjectedCoordinateSystem(kod);
             }
             catch
             {
@@ -837,7 +837,7 @@ namespace MilaTro.Engine.PrileNor.Services.WPF
             // the login dialog.
             if (!(e.OriginalSource is Image) && !tabControl1.IsEnabled)
             {
-                ((Window)AuthenticationUserControl.Instance).ShowDialog();
+                AuthenticationUserControl.Instance.ShowDialog();
             }
         }
         //====================================================================================

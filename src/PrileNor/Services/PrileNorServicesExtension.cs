@@ -104,7 +104,7 @@ namespace PrileNor.Services {
             try {
                 var tbUID = new UIDClass();
                 tbUID.Value = "{93c2c16a-7a78-47e1-b4f5-9dc9a37a98b0}";
-                ICommandBars cmdBars = (ICommandBars)m_activeApp.Document.CommandBars;
+                ICommandBars cmdBars = m_activeApp.Document.CommandBars;
                 ICommandBar tb = cmdBars.Find(tbUID, false, false) as ICommandBar;
                 // Visibility is read before docking, so it records the state the user left the
                 // toolbar in, not the state Dock produces.
@@ -142,10 +142,10 @@ namespace PrileNor.Services {
                 // example "{xxxxxxxx-...}".
                 tbUID.Value = typeof(Views.MainToolbar.MainToolbar).GUID.ToString("B");
 
-                ICommandBars cmdBars = (ICommandBars)m_activeApp.Document.CommandBars;
+                ICommandBars cmdBars = m_activeApp.Document.CommandBars;
                 // Here the search includes nested items, which is not the case in the lookup in
                 // ShowToolbar.
-                ICommandItem cmd = (ICommandItem)cmdBars.Find(tbUID, false, true);
+                ICommandItem cmd = cmdBars.Find(tbUID, false, true);
                 cmd.Style = esriCommandStyles.esriCommandStyleIconAndText;
 
                 cmd.Refresh();

@@ -28,7 +28,7 @@ namespace MilaTro.Engine.PrileNor.Services.Search.Request
             // Replaces the process-wide callback for every HTTPS request in the AppDomain; it
             // accepts a certificate only when there are no policy errors.
             ServicePointManager.ServerCertificateValidationCallback =
-                (RemoteCertificateValidationCallback) ((sender, certificate, chain, errors) => errors == SslPolicyErrors.None);
+                (sender, certificate, chain, errors) => errors == SslPolicyErrors.None;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
