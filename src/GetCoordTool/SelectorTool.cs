@@ -104,8 +104,7 @@ namespace MilaTro.Engine.PrileNor.Services.GetCoordTool
             application = (hook as IApplication);
             // The tool is enabled only inside an ArcMap application; other hosts leave it
             // disabled.
-            bool flag = !(hook is IMxApplication);
-            if (flag)
+            if (!(hook is IMxApplication))
             {
                 base.m_enabled = false;
             }
@@ -124,8 +123,7 @@ namespace MilaTro.Engine.PrileNor.Services.GetCoordTool
             {
                 // The tool's checked state and the form's selector toggle are flipped together so
                 // they stay in step; any failure reaching the form is ignored.
-                bool flag = !base.m_checked;
-                if (flag)
+                if (!base.m_checked)
                 {
                     base.m_checked = true;
                     PrileNorServicesForm.Instance.selector.IsChecked = true;
@@ -216,7 +214,6 @@ namespace MilaTro.Engine.PrileNor.Services.GetCoordTool
                     {
                         workspace = PrileNorServicesForm.Instance.WorkspaceTMP;
                     }
-                    IFeatureLayer featureLayer = null;
                     List<PlotProperty> list = new List<PlotProperty>();
                     foreach (KeyValuePair<string, PlotProperty> current in selectedPlots)
                     {
@@ -224,14 +221,13 @@ namespace MilaTro.Engine.PrileNor.Services.GetCoordTool
                     }
                     // The layer is rebuilt from every plot in the current set on each click, not
                     // only from the one just returned.
-                    featureLayer = Helper.createFeatureLayer3(application, workspace, spatialRef, "Działka", neighbor, list, esriGeometryType.esriGeometryPolygon, false);
+                    IFeatureLayer featureLayer = Helper.createFeatureLayer3(application, workspace, spatialRef, "Działka", neighbor, list, esriGeometryType.esriGeometryPolygon, false);
                     (application.Document as IMxDocument).ActiveView.Refresh();
                     (application.Document as IMxDocument).ActiveView.PartialRefresh(esriViewDrawPhase.esriViewGeography, null, null);
                     (application.Document as IMxDocument).ActiveView.PartialRefresh(esriViewDrawPhase.esriViewGeoSelection, null, null);
                     // Only a new selection zooms the map; adding or dropping a plot keeps the
                     // current extent.
-                    bool flag = !(featureLayer == null) && neighbor.data.createType.Equals("NEW_PLOT");
-                    if (flag)
+                    if (featureLayer != null && neighbor.data.createType.Equals("NEW_PLOT"))
                     {
                         IActiveView activeView = (application.Document as IMxDocument).FocusMap as IActiveView;
                         // A failed zoom is swallowed so the drawn layer and the updated set still
@@ -289,8 +285,7 @@ namespace MilaTro.Engine.PrileNor.Services.GetCoordTool
             {
                 // Checked reads the form's toggle rather than m_checked, so the form is the source
                 // of truth; IsChecked.Value throws if the nullable toggle has no value.
-                bool @checked = PrileNorServicesForm.Instance.selector.IsChecked.Value;
-                return @checked;
+                return PrileNorServicesForm.Instance.selector.IsChecked.Value;
             }
         }
 
@@ -303,8 +298,7 @@ namespace MilaTro.Engine.PrileNor.Services.GetCoordTool
             get
             {
                 // The tool is available only while a user is logged in on the form.
-                bool enabled = PrileNorServicesForm.Instance.UserLogged;
-                return enabled;
+                return PrileNorServicesForm.Instance.UserLogged;
             }
         }
 
@@ -328,8 +322,7 @@ namespace MilaTro.Engine.PrileNor.Services.GetCoordTool
             {
                 Console.WriteLine(ex);
             }
-            bool result = base.Deactivate();
-            return result;
+            return base.Deactivate();
         }
 
         #endregion

@@ -52,8 +52,7 @@ namespace MilaTro.Engine.PrileNor.Services.Helpers
             IWorkspaceName workspaceName = workspaceFactory.Create("", "PrileNorServicesWorkspace", null, 0);
             workspaceName.BrowseName = "PrileNorServicesWorkspace";
             IName name = (IName)workspaceName;
-            IWorkspace InMemoryWorkspace = (IWorkspace)name.Open();
-            return InMemoryWorkspace;
+            return (IWorkspace)name.Open();
         }
         #endregion
         #region Tworzenie nakładki
@@ -81,7 +80,6 @@ namespace MilaTro.Engine.PrileNor.Services.Helpers
             pFeatureClass = GetFeatureClass(workspaceTMP, layerType, deleteLayer, geometryType, spacRef);
             StringBuilder sBlad = ImportData4(pFeatureClass, spacRef, list);
             IFeatureLayer layer = new FeatureLayerClass();
-            SpatialReferenceEnvironment la = new SpatialReferenceEnvironmentClass();
             layer.SpatialReference = spacRef;
             layer.FeatureClass = pFeatureClass;
             layer.Name = LayerName;
@@ -164,7 +162,6 @@ namespace MilaTro.Engine.PrileNor.Services.Helpers
             // ImportData3 inserts exactly one feature, built from neighbor.data.wkt.
             StringBuilder sBlad = ImportData3(pFeatureClass, spacRef, list, plotList);
             IFeatureLayer layer = new FeatureLayerClass();
-            SpatialReferenceEnvironment la = new SpatialReferenceEnvironmentClass();
             layer.SpatialReference = spacRef;
             layer.FeatureClass = pFeatureClass;
             layer.Name = LayerName;
@@ -229,7 +226,6 @@ namespace MilaTro.Engine.PrileNor.Services.Helpers
             pFeatureClass = GetFeatureClass(workspaceTMP, layerType, deleteLayer, geometryType, spacRef);
             StringBuilder sBlad = ImportData2(pFeatureClass, spacRef, list);
             IFeatureLayer layer = new FeatureLayerClass();
-            SpatialReferenceEnvironment la = new SpatialReferenceEnvironmentClass();
             layer.SpatialReference = spacRef;
             layer.FeatureClass = pFeatureClass;
             layer.Name = LayerName;
@@ -299,7 +295,6 @@ namespace MilaTro.Engine.PrileNor.Services.Helpers
             IFeatureClass pFeatureClass = null;
             pFeatureClass = GetFeatureClass(workspaceTMP, layerType, deleteLayer, geometryType, spacRef);
             StringBuilder sBlad = ImportData(pFeatureClass, spacRef, list);
-            SpatialReferenceEnvironment la = new SpatialReferenceEnvironmentClass();
             layer.SpatialReference = spacRef;
             layer.FeatureClass = pFeatureClass;
             layer.Name = LayerName;
@@ -518,7 +513,6 @@ namespace MilaTro.Engine.PrileNor.Services.Helpers
             StringBuilder sBlad = new StringBuilder();
             int k = 0;
             int iteracja = 0;
-            int zatwierdzonych = 0;
             try
             {
                 featureBuffer = featureClass.CreateFeatureBuffer();
@@ -572,7 +566,6 @@ namespace MilaTro.Engine.PrileNor.Services.Helpers
                             featureBuffer.Shape = null;
                         try
                         {
-                            zatwierdzonych++;
                             featureCursor.InsertFeature(featureBuffer);
                             // The buffered cursor is flushed every 999 items to limit memory.
                             // iteracja counts failed items too, so flush points fall on list
@@ -625,7 +618,6 @@ namespace MilaTro.Engine.PrileNor.Services.Helpers
             StringBuilder sBlad = new StringBuilder();
             int k = 0;
             int iteracja = 0;
-            int zatwierdzonych = 0;
             try
             {
                 featureBuffer = featureClass.CreateFeatureBuffer();
@@ -675,7 +667,6 @@ namespace MilaTro.Engine.PrileNor.Services.Helpers
                             featureBuffer.Shape = null;
                         try
                         {
-                            zatwierdzonych++;
                             featureCursor.InsertFeature(featureBuffer);
                             if (iteracja % 999 == 0)
                             {
@@ -722,7 +713,6 @@ namespace MilaTro.Engine.PrileNor.Services.Helpers
             StringBuilder sBlad = new StringBuilder();
             int k = 0;
             int iteracja = 0;
-            int zatwierdzonych = 0;
             try
             {
                 featureBuffer = featureClass.CreateFeatureBuffer();
@@ -766,7 +756,6 @@ namespace MilaTro.Engine.PrileNor.Services.Helpers
                             featureBuffer.Shape = null;
                         try
                         {
-                            zatwierdzonych++;
                             featureCursor.InsertFeature(featureBuffer);
                             // When the list holds 999 items or fewer, only the final Flush after
                             // the loop writes anything.
@@ -970,8 +959,7 @@ namespace MilaTro.Engine.PrileNor.Services.Helpers
         public static IGeometry ConvertWKTToGeometry(string wkt)
         {
             byte[] blob = ConvertWKTToWKB(wkt);
-            IGeometry geometry = ConvertWKBToGeometry(blob);
-            return geometry;
+            return ConvertWKBToGeometry(blob);
         }
         #endregion
 

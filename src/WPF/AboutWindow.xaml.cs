@@ -103,9 +103,8 @@ namespace MilaTro.Engine.PrileNor.Services.WPF
         /// </summary>
         public static void ShowForm()
         {
-            AboutWindow hh = new AboutWindow();
             // ShowDialog blocks until the dialog is closed.
-            hh.ShowDialog();
+            new AboutWindow().ShowDialog();
         }
 
         private void Hyperlink_RequestNavigate(object sender, System.Windows.Navigation.RequestNavigateEventArgs e)

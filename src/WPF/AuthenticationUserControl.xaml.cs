@@ -121,7 +121,6 @@ namespace MilaTro.Engine.PrileNor.Services.WPF
                 req.getJsonData(param);
                 if (req.getResult().Equals("true"))
                 {
-                    var ogeoApp = (Authentication.Application.ApplicationPrileNor) AppConfig.ApplicationPrileNor;
                     var ogeoUser = new Authentication.Application.ApplicationPrileNorUser
                                        {userUUID = req.getUuid(), appName = _appName, version = _version};
 

@@ -114,24 +114,23 @@ namespace MilaTro.Engine.PrileNor.Services.WPF
             }
             set
             {
-                bool value2 = value;
                 // These control updates run before the thread check, so the setter must be called
                 // on the UI thread.
-                tabControl1.IsEnabled = value2;
-                buttonPanel.IsEnabled = value2;
+                tabControl1.IsEnabled = value;
+                buttonPanel.IsEnabled = value;
                 // Logging out clears the text remembered for each search type.
-                if (!value2)
+                if (!value)
                 {
                     this.addressText = null;
                     this.textBlock1.Text = this.landText = this.forestText = null;
                 }
                 if (Dispatcher.Thread.ManagedThreadId != Thread.CurrentThread.ManagedThreadId)
                 {
-                    Dispatcher.Invoke(new Action<PrileNorServicesForm>(x => x.SetValue(WlUserLogged, value2)), this);
+                    Dispatcher.Invoke(new Action<PrileNorServicesForm>(x => x.SetValue(WlUserLogged, value)), this);
                 }
                 else
                 {
-                    SetValue(WlUserLogged, value2);
+                    SetValue(WlUserLogged, value);
                 }
             }
         }
@@ -257,8 +256,7 @@ namespace MilaTro.Engine.PrileNor.Services.WPF
         {
             try
             {
-                bool num = string.IsNullOrEmpty(this.textBlock1.Text);
-                if (!num)
+                if (!string.IsNullOrEmpty(this.textBlock1.Text))
                 {
                     this.ZoomInCenter(this.m_application);
                     IActiveView activeView = (this.m_application.Document as IMxDocument).ActiveView;
@@ -270,8 +268,7 @@ namespace MilaTro.Engine.PrileNor.Services.WPF
                         this.spatialReference = Helper.makeSDESpatialReference2180();
                         activeView.FocusMap.SpatialReference = this.spatialReference;
                     }
-                    bool flag = this.rad1 != null && this.rad1.IsChecked == true;
-                    if (flag)
+                    if (this.rad1 != null && this.rad1.IsChecked == true)
                     {
                         AddressRequest requestObject = new AddressRequest();
                         SearchData searchData = new SearchData(this.textBlock1.Text, this.currentExtent, this.centerPoint, this.spatialReference);
@@ -287,8 +284,7 @@ namespace MilaTro.Engine.PrileNor.Services.WPF
                         }
                         this.lvDataBinding.ItemsSource = list;
                     }
-                    flag = (this.rad2 != null && this.rad2.IsChecked == true);
-                    if (flag)
+                    if (this.rad2 != null && this.rad2.IsChecked == true)
                     {
                         LandRequest requestObject2 = new LandRequest();
                         SearchData searchData = new SearchData(this.textBlock1.Text, this.currentExtent, this.centerPoint, this.spatialReference);
@@ -304,8 +300,7 @@ namespace MilaTro.Engine.PrileNor.Services.WPF
                         }
                         this.lvDataBinding.ItemsSource = list2;
                     }
-                    flag = (this.rad3 != null && this.rad3.IsChecked == true);
-                    if (flag)
+                    if (this.rad3 != null && this.rad3.IsChecked == true)
                     {
                         ForestRequest requestObject3 = new ForestRequest();
                         SearchData searchData = new SearchData(this.textBlock1.Text, this.currentExtent, this.centerPoint, this.spatialReference);
@@ -476,14 +471,12 @@ namespace MilaTro.Engine.PrileNor.Services.WPF
 
             try
             {
-                bool num = this.selector != null;
-                if (num)
+                if (this.selector != null)
                 {
                     this.selector.IsChecked = false;
                 }
                 // Every key release with non-empty text sends a new request, including arrow keys.
-                num = string.IsNullOrEmpty(this.textBlock1.Text);
-                if (!num)
+                if (!string.IsNullOrEmpty(this.textBlock1.Text))
                 {
                     this.ZoomInCenter(this.m_application);
                     IActiveView activeView = (this.m_application.Document as IMxDocument).ActiveView;
@@ -493,8 +486,7 @@ namespace MilaTro.Engine.PrileNor.Services.WPF
                         this.spatialReference = Helper.makeSDESpatialReference2180();
                         activeView.FocusMap.SpatialReference = this.spatialReference;
                     }
-                    bool flag = this.rad1 != null && this.rad1.IsChecked == true;
-                    if (flag)
+                    if (this.rad1 != null && this.rad1.IsChecked == true)
                     {
                         AddressRequest requestObject = new AddressRequest();
                         SearchData searchData = new SearchData(this.textBlock1.Text, this.currentExtent, this.centerPoint, this.spatialReference);
@@ -518,8 +510,7 @@ namespace MilaTro.Engine.PrileNor.Services.WPF
                             this.lvDataBinding.ItemsSource = list;
                         }
                     }
-                    flag = (this.rad2 != null && this.rad2.IsChecked == true);
-                    if (flag)
+                    if (this.rad2 != null && this.rad2.IsChecked == true)
                     {
                         LandRequest requestObject2 = new LandRequest();
                         SearchData searchData = new SearchData(this.textBlock1.Text, this.currentExtent, this.centerPoint, this.spatialReference);
@@ -541,8 +532,7 @@ namespace MilaTro.Engine.PrileNor.Services.WPF
                             this.lvDataBinding.ItemsSource = list2;
                         }
                     }
-                    flag = (this.rad3 != null && this.rad3.IsChecked == true);
-                    if (flag)
+                    if (this.rad3 != null && this.rad3.IsChecked == true)
                     {
                         ForestRequest requestObject3 = new ForestRequest();
                         SearchData searchData = new SearchData(this.textBlock1.Text, this.currentExtent, this.centerPoint, this.spatialReference);
@@ -567,11 +557,9 @@ namespace MilaTro.Engine.PrileNor.Services.WPF
                 }
                 // Enter shows the first result. A bare ListBoxItem is enough here because
                 // showResult reads only Content.
-                bool flag2 = e.Key != Key.Return;
-                if (!flag2)
+                if (e.Key == Key.Return)
                 {
-                    bool flag3 = this.lvDataBinding.Items.Count > 0;
-                    if (flag3)
+                    if (this.lvDataBinding.Items.Count > 0)
                     {
                         this.lvDataBinding.SelectedIndex = 0;
                         this.lvDataBinding.Focus();
@@ -807,8 +795,7 @@ namespace MilaTro.Engine.PrileNor.Services.WPF
 
         public static ISpatialReference CreateSpatialReference(int kod = 2180)
         {
-            ISpatialReferenceFactory spatialReferenceFactory = null;
-            spatialReferenceFactory = new SpatialReferenceEnvironmentClass();
+            ISpatialReferenceFactory spatialReferenceFactory = new SpatialReferenceEnvironmentClass();
             try
             {
                 // The same code is tried first as a projected system and then as a geographic one.
@@ -850,13 +837,11 @@ namespace MilaTro.Engine.PrileNor.Services.WPF
         {
             // Rebuilt on every call from the shared instance's buttons; the values are the grey
             // placeholder texts.
-            Dictionary<RadioButton, string> getWhiteLabelRadioButton = new Dictionary<RadioButton, string>(){
+            return new Dictionary<RadioButton, string>(){
                 {instance.rad2, "Wpisz numer działki"},
                 {instance.rad1, "Wpisz szukany adres"},
                 {instance.rad3, "Wpisz adres oddziału lub wydzielenia"}
             };
-
-            return getWhiteLabelRadioButton;
         }
     }
 }

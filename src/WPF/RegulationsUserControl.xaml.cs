@@ -98,7 +98,6 @@ namespace MilaTro.Engine.PrileNor.Services.WPF
                 if (checkReg.IsChecked == true)
                 {
                     RegulationsConfirmRequest reg = new RegulationsConfirmRequest();
-                    List<Regulation> d = bindingLis.Where(s => s.isChecked).ToList();
                     // The whole bound list is sent, not only the ticked items, so each
                     // regulation's own flag travels to the server.
                     userRegulation.regulation = bindingLis.ToList();
@@ -129,18 +128,12 @@ namespace MilaTro.Engine.PrileNor.Services.WPF
         }
         private void docViewer_Navigating(object sender, NavigatingCancelEventArgs e)
         {
-            try
-            {
-                string abc = e.Uri == null ? "" : " to " + e.Uri;
-            }
-            catch { }
         }
         private void docViewer_Navigated(object sender, NavigationEventArgs e)
         {
             try
             {
                 NazwaAktWykKontroli = "<h2>AAAAAAAAAAA<h2>";
-                string abc = e.Uri == null ? "" : " to " + e.Uri;
             }
             catch { }
         }
@@ -148,11 +141,6 @@ namespace MilaTro.Engine.PrileNor.Services.WPF
 
         private void docViewer_LoadCompleted(object sender, NavigationEventArgs e)
         {
-            try
-            {
-                string abc = e.Uri == null ? "" : " to " + e.Uri;
-            }
-            catch { }
         }
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {

@@ -95,7 +95,7 @@ namespace PrileNor.Services {
             // Fire-and-forget: the task is never awaited or observed, so Startup returns at once
             // and the toolbar work runs later on a thread-pool thread. The 5 second delay gives
             // the host time to build its command bars first.
-            var dummy = System.Threading.Tasks.Task.Factory.StartNew(() => {
+            System.Threading.Tasks.Task.Factory.StartNew(() => {
                 Thread.Sleep(5000);
                 ShowToolbar();
             });
@@ -117,7 +117,7 @@ namespace PrileNor.Services {
                     tb.Dock(esriDockFlags.esriDockTop, null);
                 }
 
-                var dummy = System.Threading.Tasks.Task.Factory.StartNew(() => {
+                System.Threading.Tasks.Task.Factory.StartNew(() => {
                     Thread.Sleep(5000);
                     ShowToolbar2(tb, isVisible);
                 });
@@ -128,7 +128,7 @@ namespace PrileNor.Services {
                 // has cleared the application there is nothing to dock and the retries end.
                 if(m_activeApp == null)
                     return;
-                var dummy = System.Threading.Tasks.Task.Factory.StartNew(() => {
+                System.Threading.Tasks.Task.Factory.StartNew(() => {
                     Thread.Sleep(1000);
                     ShowToolbar();
                 });
@@ -164,7 +164,7 @@ namespace PrileNor.Services {
                 // along.
                 if(m_activeApp == null)
                     return;
-                var dummy = System.Threading.Tasks.Task.Factory.StartNew(() => {
+                System.Threading.Tasks.Task.Factory.StartNew(() => {
                     Thread.Sleep(1000);
                     ShowToolbar2(toolbar, isVisible);
                 });
@@ -185,8 +185,7 @@ namespace PrileNor.Services {
                         "\r\n\r\n"
                     };
 
-                string appDescription = String.Concat(appDesc);
-                return appDescription;
+                return String.Concat(appDesc);
             }
         }
 

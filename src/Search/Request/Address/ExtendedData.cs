@@ -87,6 +87,6 @@ namespace MilaTro.Engine.PrileNor.Services.Search.Request.Address
         /// Joins all five parts in a fixed order, whether or not they are empty, so a missing part
         /// shows up as an empty slot between commas, for example "Town, , M, D, P".
         /// </summary>
-        public override string ToString() { string result = string.Format("{0}, {1}, {2}, {3}, {4}", cityName, streetName, municipalityName, districtName, provinceName); return result; }
+        public override string ToString() { return string.Format("{0}, {1}, {2}, {3}, {4}", cityName, streetName, municipalityName, districtName, provinceName); }
     }
 }

@@ -77,6 +77,6 @@ namespace MilaTro.Engine.PrileNor.Services.Search.Request.Address
         /// <summary>
         /// Only x and y are shown; epsg and type are left out.
         /// </summary>
-        public override string ToString() { string result = string.Format("Point({0},{1})", x, y); return result; }
+        public override string ToString() { return string.Format("Point({0},{1})", x, y); }
     }
 }

@@ -19,9 +19,7 @@ namespace MilaTro.Engine.PrileNor.Services.Search.Request.Authentication
         /// </summary>
         public void getJsonData(AuthenticationParam p)
         {
-            MemoryStream msObj = null;
-
-            msObj = new MemoryStream();
+            MemoryStream msObj = new MemoryStream();
             DataContractJsonSerializer s = new DataContractJsonSerializer(typeof(AuthenticationParam));
             //Serializacja
             s.WriteObject(msObj, p);
@@ -34,8 +32,6 @@ namespace MilaTro.Engine.PrileNor.Services.Search.Request.Authentication
             msObj.Close();
             jsonResult = Request(json);
             res = DeserializeJson<AutenticationResponse>(jsonResult);
-
-            return;
         }       
 
         AutenticationResponse res;

@@ -45,9 +45,9 @@ namespace MilaTro.Engine.PrileNor.Services.Search.Request.Authentication {
                     // by the base class.
                     string data = sr.ReadToEnd();
                     result = Request(data);
-                    // The parsed reply is held only in a local and is dropped; only the raw text
-                    // stays in result.
-                    RegulationsResponse Result = DeserializeJson<RegulationsResponse>(result);
+                    // The reply is parsed and the parsed form dropped; only the raw text stays in
+                    // result.
+                    DeserializeJson<RegulationsResponse>(result);
                 }
             }
         }

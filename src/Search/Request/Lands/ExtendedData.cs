@@ -161,8 +161,7 @@ namespace MilaTro.Engine.PrileNor.Services.Search.Request.Lands
         /// </summary>
         public override string ToString()
         {
-            string result = string.Format("{0}, {1}, {2}, {3}, {4}, {5}, {6}, {7}, {8}", plotId, precinctName, plotNumber, precinctNumber, cadastralUnitName, plotSheet, plotCard, districtName, provinceName);
-            return result;
+            return string.Format("{0}, {1}, {2}, {3}, {4}, {5}, {6}, {7}, {8}", plotId, precinctName, plotNumber, precinctNumber, cadastralUnitName, plotSheet, plotCard, districtName, provinceName);
         }
     }
 }
