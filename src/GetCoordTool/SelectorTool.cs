@@ -157,12 +157,12 @@ namespace MilaTro.Engine.PrileNor.Services.GetCoordTool
             // catch and is reported as a connection error, whatever its cause.
             try
             {
-                IScreenDisplay hookHelper = (application.Document as IMxDocument).ActiveView.ScreenDisplay;
-                IPoint point = hookHelper.DisplayTransformation.ToMapPoint(X, Y);
+                IScreenDisplay screenDisplay = (application.Document as IMxDocument).ActiveView.ScreenDisplay;
+                IPoint point = screenDisplay.DisplayTransformation.ToMapPoint(X, Y);
                 NeighborRequest neighborRequest = new NeighborRequest();
                 ISpatialReference spatialRef = (application.Document as IMxDocument).ActiveView.FocusMap.SpatialReference;
-                SearchData searchMarks = new SearchData(point, true, lastWkt, spatialRef);
-                neighborRequest.getJsonData(searchMarks.getSearchPointData());
+                SearchData searchData = new SearchData(point, true, lastWkt, spatialRef);
+                neighborRequest.getJsonData(searchData.getSearchPointData());
                 Neighbor neighbor = neighborRequest.getResult();
                 // A null result ends the click without a message and without touching lastWkt or
                 // the selection.
@@ -221,7 +221,7 @@ namespace MilaTro.Engine.PrileNor.Services.GetCoordTool
                     }
                     // The layer is rebuilt from every plot in the current set on each click, not
                     // only from the one just returned.
-                    IFeatureLayer featureLayer = Helper.createFeatureLayer3(application, workspace, spatialRef, "Działka", neighbor, list, esriGeometryType.esriGeometryPolygon, false);
+                    IFeatureLayer featureLayer = Helper.createFeatureLayer(application, workspace, spatialRef, "Działka", neighbor, list, esriGeometryType.esriGeometryPolygon, false);
                     (application.Document as IMxDocument).ActiveView.Refresh();
                     (application.Document as IMxDocument).ActiveView.PartialRefresh(esriViewDrawPhase.esriViewGeography, null, null);
                     (application.Document as IMxDocument).ActiveView.PartialRefresh(esriViewDrawPhase.esriViewGeoSelection, null, null);

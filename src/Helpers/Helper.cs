@@ -62,13 +62,13 @@ namespace MilaTro.Engine.PrileNor.Services.Helpers
         /// the renderer and label symbol from dzialka.lyr, then adds the layer to the focus map.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static IFeatureLayer createFeatureLayer4(IApplication m_application, IWorkspace workspaceTMP, ISpatialReference spacRef, string LayerName, BindingList<ForestLand> list, esriGeometryType geometryType, bool deleteLayer = false)
+        public static IFeatureLayer createFeatureLayer(IApplication m_application, IWorkspace workspaceTMP, ISpatialReference spacRef, string LayerName, BindingList<ForestLand> list, esriGeometryType geometryType, bool deleteLayer = false)
         {
             IFeatureClass pFeatureClass = null;
             // All four layer builders pass the same class name to GetFeatureClass. When several
             // searches share one workspace, deleteLayer decides whether the earlier class is
             // dropped first.
-            string layerType = "layerName";
+            string featureClassName = "layerName";
             LayerName = LayerNamePrefix + LayerName;
             // This placeholder is kept only if reading the template fails. This method labels with
             // "[value]" in any case.
@@ -76,9 +76,9 @@ namespace MilaTro.Engine.PrileNor.Services.Helpers
             short transparency = -1;
             ITextSymbol textSymbolAnno = null;
             // The feature class must exist and be filled before the layer points at it.
-            // ImportData4 returns its error text, which is kept in sBlad.
-            pFeatureClass = GetFeatureClass(workspaceTMP, layerType, deleteLayer, geometryType, spacRef);
-            StringBuilder sBlad = ImportData4(pFeatureClass, spacRef, list);
+            // ImportData returns its error text, which is kept in sBlad.
+            pFeatureClass = GetFeatureClass(workspaceTMP, featureClassName, deleteLayer, geometryType, spacRef);
+            StringBuilder sBlad = ImportData(pFeatureClass, spacRef, list);
             IFeatureLayer layer = new FeatureLayerClass();
             layer.SpatialReference = spacRef;
             layer.FeatureClass = pFeatureClass;
@@ -103,9 +103,9 @@ namespace MilaTro.Engine.PrileNor.Services.Helpers
                 // Item 0 of the annotation collection is the default label class. Both the
                 // template and the new layer are read through that index.
                 pAnnoPropsCol.QueryItem(0, out pBkProps, out plc, out pec);
-                ILabelEngineLayerProperties pBacklindLabelEngineLayerProps = pBkProps as ILabelEngineLayerProperties;
-                expression = pBacklindLabelEngineLayerProps.Expression;
-                textSymbolAnno = pBacklindLabelEngineLayerProps.Symbol;
+                ILabelEngineLayerProperties pLabelEngineLayerProps = pBkProps as ILabelEngineLayerProperties;
+                expression = pLabelEngineLayerProps.Expression;
+                textSymbolAnno = pLabelEngineLayerProps.Symbol;
                 ILayerEffects pLayerEffects2 = pLayerfile.Layer as ILayerEffects;
                 // The template's transparency is read here, but the new layer is given a fixed 30
                 // further down, so the template value does not reach the layer.
@@ -127,12 +127,12 @@ namespace MilaTro.Engine.PrileNor.Services.Helpers
             IElementCollection plc2, pec2;
             IAnnotateLayerProperties pBkProps2;
             pAnnoPropsCol2.QueryItem(0, out pBkProps2, out plc2, out pec2);
-            ILabelEngineLayerProperties pBacklindLabelEngineLayerProps2 = pBkProps2 as ILabelEngineLayerProperties;
+            ILabelEngineLayerProperties pLabelEngineLayerProps2 = pBkProps2 as ILabelEngineLayerProperties;
             // Labels come from the "value" field that GetFeatureClass always creates. The
             // template's own expression is ignored in this method.
-            pBacklindLabelEngineLayerProps2.Expression = "[value]";
+            pLabelEngineLayerProps2.Expression = "[value]";
             // If the template failed to load, this assigns a null symbol.
-            pBacklindLabelEngineLayerProps2.Symbol = textSymbolAnno;
+            pLabelEngineLayerProps2.Symbol = textSymbolAnno;
             // esriAllFeatures labels every feature, not only the selected ones.
             pBkProps2.LabelWhichFeatures = esriLabelWhichFeatures.esriAllFeatures;
             pBkProps2.DisplayAnnotation = true;
@@ -151,16 +151,16 @@ namespace MilaTro.Engine.PrileNor.Services.Helpers
         /// neighbor.data.createType.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static IFeatureLayer createFeatureLayer3(IApplication m_application, IWorkspace workspaceTMP, ISpatialReference spacRef, string LayerName, MilaTro.Engine.PrileNor.Services.Search.Request.Neighbor.Neighbor list, List<PlotProperty> plotList, esriGeometryType geometryType, bool deleteLayer = false)
+        public static IFeatureLayer createFeatureLayer(IApplication m_application, IWorkspace workspaceTMP, ISpatialReference spacRef, string LayerName, MilaTro.Engine.PrileNor.Services.Search.Request.Neighbor.Neighbor neighbor, List<PlotProperty> plotList, esriGeometryType geometryType, bool deleteLayer = false)
         {
             IFeatureClass pFeatureClass = null;
-            string layerType = "layerName";
+            string featureClassName = "layerName";
             LayerName = LayerNamePrefix + LayerName;
             string expression = "ssss";
             ITextSymbol textSymbolAnno = null;
-            pFeatureClass = GetFeatureClass(workspaceTMP, layerType, deleteLayer, geometryType, spacRef);
-            // ImportData3 inserts exactly one feature, built from neighbor.data.wkt.
-            StringBuilder sBlad = ImportData3(pFeatureClass, spacRef, list, plotList);
+            pFeatureClass = GetFeatureClass(workspaceTMP, featureClassName, deleteLayer, geometryType, spacRef);
+            // ImportData inserts exactly one feature, built from neighbor.data.wkt.
+            StringBuilder sBlad = ImportData(pFeatureClass, spacRef, neighbor, plotList);
             IFeatureLayer layer = new FeatureLayerClass();
             layer.SpatialReference = spacRef;
             layer.FeatureClass = pFeatureClass;
@@ -180,9 +180,9 @@ namespace MilaTro.Engine.PrileNor.Services.Helpers
                 IElementCollection plc, pec;
                 IAnnotateLayerProperties pBkProps;
                 pAnnoPropsCol.QueryItem(0, out pBkProps, out plc, out pec);
-                ILabelEngineLayerProperties pBacklindLabelEngineLayerProps = pBkProps as ILabelEngineLayerProperties;
-                expression = pBacklindLabelEngineLayerProps.Expression;
-                textSymbolAnno = pBacklindLabelEngineLayerProps.Symbol;
+                ILabelEngineLayerProperties pLabelEngineLayerProps = pBkProps as ILabelEngineLayerProperties;
+                expression = pLabelEngineLayerProps.Expression;
+                textSymbolAnno = pLabelEngineLayerProps.Symbol;
                 pLayerfile.Close();
             }
             catch (Exception e)
@@ -198,9 +198,9 @@ namespace MilaTro.Engine.PrileNor.Services.Helpers
             IElementCollection plc2, pec2;
             IAnnotateLayerProperties pBkProps2;
             pAnnoPropsCol2.QueryItem(0, out pBkProps2, out plc2, out pec2);
-            ILabelEngineLayerProperties pBacklindLabelEngineLayerProps2 = pBkProps2 as ILabelEngineLayerProperties;
-            pBacklindLabelEngineLayerProps2.Expression = "[value]";
-            pBacklindLabelEngineLayerProps2.Symbol = textSymbolAnno;
+            ILabelEngineLayerProperties pLabelEngineLayerProps2 = pBkProps2 as ILabelEngineLayerProperties;
+            pLabelEngineLayerProps2.Expression = "[value]";
+            pLabelEngineLayerProps2.Symbol = textSymbolAnno;
             pBkProps2.LabelWhichFeatures = esriLabelWhichFeatures.esriAllFeatures;
             pBkProps2.DisplayAnnotation = true;
             ILayerEffects pLayerEffects = (ILayerEffects)layer;
@@ -216,15 +216,15 @@ namespace MilaTro.Engine.PrileNor.Services.Helpers
         /// geometryType should be a point type.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static IFeatureLayer createFeatureLayer2(IApplication m_application, IWorkspace workspaceTMP, ISpatialReference spacRef, string LayerName, BindingList<Address> list, esriGeometryType geometryType, bool deleteLayer = false)
+        public static IFeatureLayer createFeatureLayer(IApplication m_application, IWorkspace workspaceTMP, ISpatialReference spacRef, string LayerName, BindingList<Address> list, esriGeometryType geometryType, bool deleteLayer = false)
         {
             IFeatureClass pFeatureClass = null;
-            string layerType = "layerName";
+            string featureClassName = "layerName";
             LayerName = LayerNamePrefix + LayerName;
             string expression = "ssss";
             ITextSymbol textSymbolAnno = null;
-            pFeatureClass = GetFeatureClass(workspaceTMP, layerType, deleteLayer, geometryType, spacRef);
-            StringBuilder sBlad = ImportData2(pFeatureClass, spacRef, list);
+            pFeatureClass = GetFeatureClass(workspaceTMP, featureClassName, deleteLayer, geometryType, spacRef);
+            StringBuilder sBlad = ImportData(pFeatureClass, spacRef, list);
             IFeatureLayer layer = new FeatureLayerClass();
             layer.SpatialReference = spacRef;
             layer.FeatureClass = pFeatureClass;
@@ -246,9 +246,9 @@ namespace MilaTro.Engine.PrileNor.Services.Helpers
                 IElementCollection plc, pec;
                 IAnnotateLayerProperties pBkProps;
                 pAnnoPropsCol.QueryItem(0, out pBkProps, out plc, out pec);
-                ILabelEngineLayerProperties pBacklindLabelEngineLayerProps = pBkProps as ILabelEngineLayerProperties;
-                expression = pBacklindLabelEngineLayerProps.Expression;
-                textSymbolAnno = pBacklindLabelEngineLayerProps.Symbol;
+                ILabelEngineLayerProperties pLabelEngineLayerProps = pBkProps as ILabelEngineLayerProperties;
+                expression = pLabelEngineLayerProps.Expression;
+                textSymbolAnno = pLabelEngineLayerProps.Symbol;
                 pLayerfile.Close();
             }
             catch (Exception e)
@@ -264,9 +264,9 @@ namespace MilaTro.Engine.PrileNor.Services.Helpers
             IElementCollection plc2, pec2;
             IAnnotateLayerProperties pBkProps2;
             pAnnoPropsCol2.QueryItem(0, out pBkProps2, out plc2, out pec2);
-            ILabelEngineLayerProperties pBacklindLabelEngineLayerProps2 = pBkProps2 as ILabelEngineLayerProperties;
-            pBacklindLabelEngineLayerProps2.Expression = "[value]";
-            pBacklindLabelEngineLayerProps2.Symbol = textSymbolAnno;
+            ILabelEngineLayerProperties pLabelEngineLayerProps2 = pBkProps2 as ILabelEngineLayerProperties;
+            pLabelEngineLayerProps2.Expression = "[value]";
+            pLabelEngineLayerProps2.Symbol = textSymbolAnno;
             pBkProps2.LabelWhichFeatures = esriLabelWhichFeatures.esriAllFeatures;
             pBkProps2.DisplayAnnotation = true;
             ILayerEffects pLayerEffects = (ILayerEffects)layer;
@@ -286,14 +286,14 @@ namespace MilaTro.Engine.PrileNor.Services.Helpers
         {
             IFeatureLayer layer = new FeatureLayerClass();
             IFeatureRenderer pFR = null;
-            string layerType = "layerName";
+            string featureClassName = "layerName";
             LayerName = LayerNamePrefix + LayerName;
             // If the template cannot be read, this literal becomes the label expression at the
             // assignment further down.
             string expression = "ssss";
             ITextSymbol textSymbolAnno = null;
             IFeatureClass pFeatureClass = null;
-            pFeatureClass = GetFeatureClass(workspaceTMP, layerType, deleteLayer, geometryType, spacRef);
+            pFeatureClass = GetFeatureClass(workspaceTMP, featureClassName, deleteLayer, geometryType, spacRef);
             StringBuilder sBlad = ImportData(pFeatureClass, spacRef, list);
             layer.SpatialReference = spacRef;
             layer.FeatureClass = pFeatureClass;
@@ -312,9 +312,9 @@ namespace MilaTro.Engine.PrileNor.Services.Helpers
                 IElementCollection plc, pec;
                 IAnnotateLayerProperties pBkProps;
                 pAnnoPropsCol.QueryItem(0, out pBkProps, out plc, out pec);
-                ILabelEngineLayerProperties pBacklindLabelEngineLayerProps = pBkProps as ILabelEngineLayerProperties;
-                expression = pBacklindLabelEngineLayerProps.Expression;
-                textSymbolAnno = pBacklindLabelEngineLayerProps.Symbol;
+                ILabelEngineLayerProperties pLabelEngineLayerProps = pBkProps as ILabelEngineLayerProperties;
+                expression = pLabelEngineLayerProps.Expression;
+                textSymbolAnno = pLabelEngineLayerProps.Symbol;
                 pLayerfile.Close();
             }
             catch (Exception e)
@@ -330,11 +330,11 @@ namespace MilaTro.Engine.PrileNor.Services.Helpers
             IElementCollection plc2, pec2;
             IAnnotateLayerProperties pBkProps2;
             pAnnoPropsCol2.QueryItem(0, out pBkProps2, out plc2, out pec2);
-            ILabelEngineLayerProperties pBacklindLabelEngineLayerProps2 = pBkProps2 as ILabelEngineLayerProperties;
+            ILabelEngineLayerProperties pLabelEngineLayerProps2 = pBkProps2 as ILabelEngineLayerProperties;
             // The template's expression is used here. It only works if the template labels fields
             // that this feature class actually has ("value" or "extendedData").
-            pBacklindLabelEngineLayerProps2.Expression = expression;
-            pBacklindLabelEngineLayerProps2.Symbol = textSymbolAnno;
+            pLabelEngineLayerProps2.Expression = expression;
+            pLabelEngineLayerProps2.Symbol = textSymbolAnno;
             pBkProps2.LabelWhichFeatures = esriLabelWhichFeatures.esriAllFeatures;
             pBkProps2.DisplayAnnotation = true;
             ILayerEffects pLayerEffects = (ILayerEffects)layer;
@@ -361,7 +361,7 @@ namespace MilaTro.Engine.PrileNor.Services.Helpers
         /// importuje dane do warstwy
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static StringBuilder ImportData3(IFeatureClass featureClass, ISpatialReference spacRef, MilaTro.Engine.PrileNor.Services.Search.Request.Neighbor.Neighbor neighbor, List<PlotProperty> plotList)
+        public static StringBuilder ImportData(IFeatureClass featureClass, ISpatialReference spacRef, MilaTro.Engine.PrileNor.Services.Search.Request.Neighbor.Neighbor neighbor, List<PlotProperty> plotList)
         {
             string plots = findplots(plotList);
             IGeometry geo = null;
@@ -505,7 +505,7 @@ namespace MilaTro.Engine.PrileNor.Services.Helpers
         /// importuje dane do warstwy
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static StringBuilder ImportData4(IFeatureClass featureClass, ISpatialReference spacRef, BindingList<ForestLand> list)
+        public static StringBuilder ImportData(IFeatureClass featureClass, ISpatialReference spacRef, BindingList<ForestLand> list)
         {
             IGeometry geo = null;
             IFeatureCursor featureCursor = null;
@@ -610,7 +610,7 @@ namespace MilaTro.Engine.PrileNor.Services.Helpers
         /// importuje dane do warstwy
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static StringBuilder ImportData2(IFeatureClass featureClass, ISpatialReference spacRef, BindingList<Address> list)
+        public static StringBuilder ImportData(IFeatureClass featureClass, ISpatialReference spacRef, BindingList<Address> list)
         {
             IGeometry geo = null;
             IFeatureCursor featureCursor = null;
@@ -652,14 +652,14 @@ namespace MilaTro.Engine.PrileNor.Services.Helpers
                         // way.
                         if (item.point.y != 0 && item.point.x != 0)
                         {
-                            IPoint polygon = new PointClass();
-                            polygon.SpatialReference = makeSDESpatialReference4258();
-                            // point.y goes to X and point.x goes to Y. In the geographic EPSG 4258
-                            // reference, X is longitude, so this order decides where each point
-                            // lands.
-                            polygon.PutCoords(Convert.ToDouble(item.point.y, CultureInfo.InvariantCulture), Convert.ToDouble(item.point.x, CultureInfo.InvariantCulture));
-                            polygon.Project(spacRef);
-                            geo = polygon;
+                            IPoint point = new PointClass();
+                            point.SpatialReference = makeSDESpatialReference4258();
+                            // item.point.y goes to X and item.point.x goes to Y. In the geographic
+                            // EPSG 4258 reference, X is longitude, so this order decides where each
+                            // point lands.
+                            point.PutCoords(Convert.ToDouble(item.point.y, CultureInfo.InvariantCulture), Convert.ToDouble(item.point.x, CultureInfo.InvariantCulture));
+                            point.Project(spacRef);
+                            geo = point;
                         }
                         if (geo != null)
                             featureBuffer.Shape = geo;
@@ -874,8 +874,8 @@ namespace MilaTro.Engine.PrileNor.Services.Helpers
             IField pField2 = new FieldClass();
             IFieldEdit eField2 = (IFieldEdit)pField2;
             eField2.AliasName = "Value";
-            // The value field is 300 characters long. The label truncation in ImportData3 is sized
-            // against this length.
+            // The value field is 300 characters long. The label truncation in the selected plots'
+            // ImportData is sized against this length.
             eField2.Length = 300;
             eField2.Name = "value";
             eField2.Type = esriFieldType.esriFieldTypeString;
@@ -992,10 +992,10 @@ namespace MilaTro.Engine.PrileNor.Services.Helpers
             IGeometry geometry = null;
             // The factory builds an ArcObjects geometry from the WKB bytes. A null array throws at
             // GetLength, before the factory is called.
-            IGeometryFactory3 sqlServerGeometryFactory = new GeometryEnvironmentClass();
-            Int32 sqlGeomLength = wkb.GetLength(0);
+            IGeometryFactory3 geometryFactory = new GeometryEnvironmentClass();
+            Int32 wkbLength = wkb.GetLength(0);
             int numBytesRead;
-            sqlServerGeometryFactory.CreateGeometryFromWkbVariant(wkb, out geometry, out numBytesRead);
+            geometryFactory.CreateGeometryFromWkbVariant(wkb, out geometry, out numBytesRead);
             return geometry;
         }
         #endregion

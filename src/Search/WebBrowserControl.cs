@@ -132,9 +132,9 @@ namespace MilaTro.Engine.PrileNor.Services.Search
             }
         }
 
-        public void LogIn(ApplicationPrileNorUser onGeouser)
+        public void LogIn(ApplicationPrileNorUser user)
         {
-            prileNorUser = onGeouser;
+            prileNorUser = user;
             // A null user only clears the stored user and does not reload the page.
             if (prileNorUser != null)
             {

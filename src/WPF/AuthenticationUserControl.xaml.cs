@@ -121,25 +121,25 @@ namespace MilaTro.Engine.PrileNor.Services.WPF
                 req.getJsonData(param);
                 if (req.getResult().Equals("true"))
                 {
-                    var ogeoUser = new Authentication.Application.ApplicationPrileNorUser
+                    var applicationUser = new Authentication.Application.ApplicationPrileNorUser
                                        {userUUID = req.getUuid(), appName = _appName, version = _version};
 
-                    var uri = WebBrowserControl.Instance;
+                    var webSite = WebBrowserControl.Instance;
 
-                    uri.LogIn(ogeoUser);
+                    webSite.LogIn(applicationUser);
 
                     var form = PrileNorServicesForm.Instance;
                     form.addMaps();
 
                     var reqRegulation = new RegulationsIsConfirmRequest();
-                    reqRegulation.getJsonData(ogeoUser);
+                    reqRegulation.getJsonData(applicationUser);
                     var regulations = reqRegulation.getRegulation();
                     var result = true;
                     if (regulations.Count > 0)
                     {
                         if (regulations.Any(x => x.required == true))
                         {
-                            var regCtrl = new RegulationsUserControl(ogeoUser, regulations);
+                            var regCtrl = new RegulationsUserControl(applicationUser, regulations);
                             regCtrl.Owner = this;
                             regCtrl.WindowStartupLocation = WindowStartupLocation.CenterOwner; 
                             regCtrl.ShowDialog();

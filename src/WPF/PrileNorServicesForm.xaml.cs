@@ -286,35 +286,35 @@ namespace MilaTro.Engine.PrileNor.Services.WPF
                     }
                     if (this.rad2 != null && this.rad2.IsChecked == true)
                     {
-                        LandRequest requestObject2 = new LandRequest();
+                        LandRequest requestObject = new LandRequest();
                         SearchData searchData = new SearchData(this.textBlock1.Text, this.currentExtent, this.centerPoint, this.spatialReference);
-                        requestObject2.getJsonData(searchData.getSearchData());
-                        IEnumerable<Land> result2 = requestObject2.getResult();
-                        List<Land> list2 = new List<Land>();
-                        if (result2 != null)
+                        requestObject.getJsonData(searchData.getSearchData());
+                        IEnumerable<Land> result = requestObject.getResult();
+                        List<Land> list = new List<Land>();
+                        if (result != null)
                         {
-                            foreach (Land land in result2)
+                            foreach (Land land in result)
                             {
-                                list2.Add(land);
+                                list.Add(land);
                             }
                         }
-                        this.lvDataBinding.ItemsSource = list2;
+                        this.lvDataBinding.ItemsSource = list;
                     }
                     if (this.rad3 != null && this.rad3.IsChecked == true)
                     {
-                        ForestRequest requestObject3 = new ForestRequest();
+                        ForestRequest requestObject = new ForestRequest();
                         SearchData searchData = new SearchData(this.textBlock1.Text, this.currentExtent, this.centerPoint, this.spatialReference);
-                        requestObject3.getJsonData(searchData.getSearchData());
-                        IEnumerable<ForestLand> result3 = requestObject3.getResult();
-                        List<ForestLand> list3 = new List<ForestLand>();
-                        if (result3 != null)
+                        requestObject.getJsonData(searchData.getSearchData());
+                        IEnumerable<ForestLand> result = requestObject.getResult();
+                        List<ForestLand> list = new List<ForestLand>();
+                        if (result != null)
                         {
-                            foreach (ForestLand forestLand in result3)
+                            foreach (ForestLand forestLand in result)
                             {
-                                list3.Add(forestLand);
+                                list.Add(forestLand);
                             }
                         }
-                        this.lvDataBinding.ItemsSource = list3;
+                        this.lvDataBinding.ItemsSource = list;
                     }
                 }
                 else
@@ -389,7 +389,7 @@ namespace MilaTro.Engine.PrileNor.Services.WPF
                             break;
                     }
                     addresses.Add((Address)item.Content);
-                    featureLayer = Helper.createFeatureLayer2(m_application, WorkspaceTMP, spatialReference, "Adres", addresses, esriGeometryType.esriGeometryPoint, false);
+                    featureLayer = Helper.createFeatureLayer(m_application, WorkspaceTMP, spatialReference, "Adres", addresses, esriGeometryType.esriGeometryPoint, false);
                 }
                 if (item.Content is Land)
                 {
@@ -401,7 +401,7 @@ namespace MilaTro.Engine.PrileNor.Services.WPF
                 {
                     BindingList<ForestLand> forestLands = new BindingList<ForestLand>();
                     forestLands.Add((ForestLand)item.Content);
-                    featureLayer = Helper.createFeatureLayer4(m_application, WorkspaceTMP, spatialReference, "Adres leśny", forestLands, esriGeometryType.esriGeometryPolygon, false);
+                    featureLayer = Helper.createFeatureLayer(m_application, WorkspaceTMP, spatialReference, "Adres leśny", forestLands, esriGeometryType.esriGeometryPolygon, false);
                 }
                 (m_application.Document as IMxDocument).ActiveView.Refresh();
                 (m_application.Document as IMxDocument).ActiveView.PartialRefresh(esriViewDrawPhase.esriViewGeography, null, null);
@@ -512,46 +512,46 @@ namespace MilaTro.Engine.PrileNor.Services.WPF
                     }
                     if (this.rad2 != null && this.rad2.IsChecked == true)
                     {
-                        LandRequest requestObject2 = new LandRequest();
+                        LandRequest requestObject = new LandRequest();
                         SearchData searchData = new SearchData(this.textBlock1.Text, this.currentExtent, this.centerPoint, this.spatialReference);
-                        this.textBlock2.Text = requestObject2.url;
+                        this.textBlock2.Text = requestObject.url;
                         this.textBlock3.Text = searchData.getSearchData();
-                        requestObject2.getJsonData(searchData.getSearchData());
-                        IEnumerable<Land> result2 = requestObject2.getResult();
-                        List<Land> list2 = new List<Land>();
-                        if (result2 != null)
+                        requestObject.getJsonData(searchData.getSearchData());
+                        IEnumerable<Land> result = requestObject.getResult();
+                        List<Land> list = new List<Land>();
+                        if (result != null)
                         {
-                            foreach (Land land in result2)
+                            foreach (Land land in result)
                             {
-                                list2.Add(land);
+                                list.Add(land);
                             }
-                            this.lvDataBinding.ItemsSource = list2;
+                            this.lvDataBinding.ItemsSource = list;
                         }
                         else
                         {
-                            this.lvDataBinding.ItemsSource = list2;
+                            this.lvDataBinding.ItemsSource = list;
                         }
                     }
                     if (this.rad3 != null && this.rad3.IsChecked == true)
                     {
-                        ForestRequest requestObject3 = new ForestRequest();
+                        ForestRequest requestObject = new ForestRequest();
                         SearchData searchData = new SearchData(this.textBlock1.Text, this.currentExtent, this.centerPoint, this.spatialReference);
-                        this.textBlock2.Text = requestObject3.url;
+                        this.textBlock2.Text = requestObject.url;
                         this.textBlock3.Text = searchData.getSearchData();
-                        requestObject3.getJsonData(searchData.getSearchData());
-                        IEnumerable<ForestLand> result3 = requestObject3.getResult();
-                        List<ForestLand> list3 = new List<ForestLand>();
-                        if (result3 != null)
+                        requestObject.getJsonData(searchData.getSearchData());
+                        IEnumerable<ForestLand> result = requestObject.getResult();
+                        List<ForestLand> list = new List<ForestLand>();
+                        if (result != null)
                         {
-                            foreach (ForestLand forestLand in result3)
+                            foreach (ForestLand forestLand in result)
                             {
-                                list3.Add(forestLand);
+                                list.Add(forestLand);
                             }
-                            this.lvDataBinding.ItemsSource = list3;
+                            this.lvDataBinding.ItemsSource = list;
                         }
                         else
                         {
-                            this.lvDataBinding.ItemsSource = list3;
+                            this.lvDataBinding.ItemsSource = list;
                         }
                     }
                 }
@@ -563,9 +563,9 @@ namespace MilaTro.Engine.PrileNor.Services.WPF
                     {
                         this.lvDataBinding.SelectedIndex = 0;
                         this.lvDataBinding.Focus();
-                        ListBoxItem l = new ListBoxItem();
-                        l.Content = lvDataBinding.SelectedItem;
-                        this.showResult(l);
+                        ListBoxItem item = new ListBoxItem();
+                        item.Content = lvDataBinding.SelectedItem;
+                        this.showResult(item);
                         this.lvDataBinding.SelectedIndex = 0;
                         this.lvDataBinding.Focus();
                     }

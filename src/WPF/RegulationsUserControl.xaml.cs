@@ -94,13 +94,13 @@ namespace MilaTro.Engine.PrileNor.Services.WPF
 
                 // ItemsSource must be a BindingList of Regulation; any other source gives null
                 // here and the exception lands in the catch below.
-                System.ComponentModel.BindingList<Regulation> bindingLis = this.lvDataBinding.ItemsSource as System.ComponentModel.BindingList<Regulation>;
+                System.ComponentModel.BindingList<Regulation> bindingList = this.lvDataBinding.ItemsSource as System.ComponentModel.BindingList<Regulation>;
                 if (checkReg.IsChecked == true)
                 {
                     RegulationsConfirmRequest reg = new RegulationsConfirmRequest();
                     // The whole bound list is sent, not only the ticked items, so each
                     // regulation's own flag travels to the server.
-                    userRegulation.regulation = bindingLis.ToList();
+                    userRegulation.regulation = bindingList.ToList();
                     reg.getJsonData(userRegulation);
                     // The request's result is stored so getRegulationConfirm reports it after the
                     // window closes; the window closes only when the server confirms.

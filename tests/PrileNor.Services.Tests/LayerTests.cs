@@ -14,7 +14,7 @@ namespace PrileNor.Services.Tests
 {
     /// <summary>
     /// A result shown on the map: the feature class of the temporary layer and its import, as
-    /// Helper.createFeatureLayer* build them (their last step, releasing the class, needs COM).
+    /// Helper.createFeatureLayer build them (their last step, releasing the class, needs COM).
     /// </summary>
     public class LayerTests
     {
@@ -39,13 +39,13 @@ namespace PrileNor.Services.Tests
 
             IFeatureClass points = NewClass(esriGeometryType.esriGeometryPoint);
             var address = new Address { value = "Warszawa", point = new Point { x = 52.2297, y = 21.0122 } };
-            Helper.ImportData2(points, map, new BindingList<Address> { address });
+            Helper.ImportData(points, map, new BindingList<Address> { address });
             var shape = (IPoint)points.GetFeature(1).Shape;
             Assert.Equal(21.0122, shape.X);
             Assert.Equal(52.2297, shape.Y);
 
             IFeatureClass forests = NewClass(esriGeometryType.esriGeometryPolygon);
-            Helper.ImportData4(forests, map, new BindingList<ForestLand> { new ForestLand { value = "oddz. 101a", plotWkt = PlotA } });
+            Helper.ImportData(forests, map, new BindingList<ForestLand> { new ForestLand { value = "oddz. 101a", plotWkt = PlotA } });
             Assert.Equal("oddz. 101a", forests.GetFeature(1).get_Value(forests.FindField("value")));
         }
 
@@ -58,10 +58,10 @@ namespace PrileNor.Services.Tests
             Assert.Equal(1, plots.FeatureCount(null));
 
             IFeatureClass forests = NewClass(esriGeometryType.esriGeometryPolygon);
-            Assert.Equal("Ilość błędnych obiektów: 1", Helper.ImportData4(forests, map, new BindingList<ForestLand> { new ForestLand { plotWkt = "" } }).ToString());
+            Assert.Equal("Ilość błędnych obiektów: 1", Helper.ImportData(forests, map, new BindingList<ForestLand> { new ForestLand { plotWkt = "" } }).ToString());
 
             IFeatureClass points = NewClass(esriGeometryType.esriGeometryPoint);
-            Helper.ImportData2(points, map, new BindingList<Address> { new Address { value = "bez punktu", point = new Point { x = 0, y = 21 } } });
+            Helper.ImportData(points, map, new BindingList<Address> { new Address { value = "bez punktu", point = new Point { x = 0, y = 21 } } });
             Assert.Null(points.GetFeature(1).Shape);
         }
 
@@ -92,12 +92,12 @@ namespace PrileNor.Services.Tests
         public void ASelectionIsLabelledByItsPlotsAndTheLabelIsCutAt40Characters()
         {
             IFeatureClass selection = NewClass(esriGeometryType.esriGeometryPolygon);
-            Helper.ImportData3(selection, map, Reply("NEW_PLOT"), new List<PlotProperty>());
+            Helper.ImportData(selection, map, Reply("NEW_PLOT"), new List<PlotProperty>());
             Assert.Equal("dz. 12/1, obr.0001", selection.GetFeature(1).get_Value(selection.FindField("value")));
 
             var plots = new List<PlotProperty>();
             for (int i = 100; i < 110; i++) plots.Add(new PlotProperty { numer = i.ToString() });
-            Helper.ImportData3(selection, map, Reply("ADD_PLOT"), plots);
+            Helper.ImportData(selection, map, Reply("ADD_PLOT"), plots);
             Assert.Equal("dz.: 100, 101, 102, 103, 104, 105, 106,  ...", selection.GetFeature(2).get_Value(selection.FindField("value")));
             Assert.Equal("dz.: 100, 101, 102, 103, 104, 105, 106, 107, 108, 109", selection.GetFeature(2).get_Value(selection.FindField("extendedData")));
         }

@@ -41,7 +41,7 @@ namespace PrileNor.Services.Tests
             Assert.Equal(21.002, Extent(second).XMax, 9);
 
             IFeatureClass layer = Helper.GetFeatureClass(Helper.createTempWorkspace(), "layerName", false, esriGeometryType.esriGeometryPolygon, map);
-            Helper.ImportData3(layer, map, second, new List<PlotProperty> { first.data.plotProperty, second.data.plotProperty });
+            Helper.ImportData(layer, map, second, new List<PlotProperty> { first.data.plotProperty, second.data.plotProperty });
             Assert.Equal("dz.: 12/1, 12/2", layer.GetFeature(1).get_Value(layer.FindField("value")));
 
             Neighbor third = Click(21.0005, 52.2005);

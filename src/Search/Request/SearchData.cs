@@ -26,7 +26,7 @@ namespace MilaTro.Engine.PrileNor.Services.Search.Request
 		{
 			wkt = null;
 			isProjected = false;
-			spatialReferenceBase = makeSDESpatialReference2();
+			spatialReferenceBase = makeSDESpatialReference4326();
 			query = _query;
 			envelope = _envelope;
 			centerPoint = _centerPoint;
@@ -52,7 +52,7 @@ namespace MilaTro.Engine.PrileNor.Services.Search.Request
 		{
 			wkt = null;
 			isProjected = false;
-			spatialReferenceBase = makeSDESpatialReference2();
+			spatialReferenceBase = makeSDESpatialReference4326();
 			centerPoint = _Point;
 			geomMerge = _geomMerge;
 			wkt = _wkt;
@@ -155,7 +155,7 @@ namespace MilaTro.Engine.PrileNor.Services.Search.Request
 			return text + "}";
 		}
 
-		public ISpatialReference makeSDESpatialReference2()
+		public ISpatialReference makeSDESpatialReference4326()
 		{
 			ISpatialReferenceFactory spatialReferenceFactory = new SpatialReferenceEnvironmentClass();
 			ISpatialReference sde_sr = null;
