@@ -103,7 +103,7 @@ namespace PrileNor.Services {
         public void ShowToolbar() {
             try {
                 var tbUID = new UIDClass();
-                tbUID.Value = "{93c2c16a-7a78-47e1-b4f5-9dc9a37a98b0}";
+                tbUID.Value = typeof(Views.PrileNorServicesToolbar).GUID.ToString("B");
                 ICommandBars cmdBars = m_activeApp.Document.CommandBars;
                 ICommandBar tb = cmdBars.Find(tbUID, false, false) as ICommandBar;
                 // Visibility is read before docking, so it records the state the user left the
