@@ -108,9 +108,9 @@ namespace MilaTro.Engine.PrileNor.Services.WPF
             Cursor = Cursors.Wait;
             try
             {
-            var isUser = string.IsNullOrEmpty(txtUzytkownik.Text);
-            var isPassword = string.IsNullOrEmpty(txtHaslo.Password);
-            if (!isUser && !isPassword)
+            var noUser = string.IsNullOrEmpty(txtUzytkownik.Text);
+            var noPassword = string.IsNullOrEmpty(txtHaslo.Password);
+            if (!noUser && !noPassword)
             {
                 PrileNorUser.User = txtUzytkownik.Text;
                 PrileNorUser.Password = txtHaslo.Password;

@@ -139,10 +139,10 @@ namespace MilaTro.Engine.PrileNor.Services.WPF
         {
             try
             {
-                string obj = textBlock1.Text;
+                string text = textBlock1.Text;
                 // Placeholder text is removed on focus. Text that equals a placeholder exactly is
                 // treated as a placeholder as well.
-                if (this.getWhiteLabelRadioButton().ContainsValue(obj))
+                if (this.getWhiteLabelRadioButton().ContainsValue(text))
                 {
                     this.textBlock1.Text = "";
                     instance.textBlock1.Foreground = new SolidColorBrush(Colors.Black);
@@ -201,18 +201,18 @@ namespace MilaTro.Engine.PrileNor.Services.WPF
                 // Each search type keeps its own typed text: the old type's text is saved and the
                 // new type's text is restored. selectedRadioName starts as "rad2" to match the
                 // XAML default.
-                string obj = this.selectedRadioName;
-                if (obj != null)
+                string radioName = this.selectedRadioName;
+                if (radioName != null)
                 {
-                    if (obj == "rad1") this.addressText = this.textBlock1.Text;
-                    else if (obj == "rad2") this.landText = this.textBlock1.Text;
-                    else if (obj == "rad3") this.forestText = this.textBlock1.Text;
+                    if (radioName == "rad1") this.addressText = this.textBlock1.Text;
+                    else if (radioName == "rad2") this.landText = this.textBlock1.Text;
+                    else if (radioName == "rad3") this.forestText = this.textBlock1.Text;
                 }
                 this.selectedRadioName = radio.Name;
-                obj = radio.Name;
-                if (obj == "rad1") this.textBlock1.Text = this.addressText;
-                else if (obj == "rad2") this.textBlock1.Text = this.landText;
-                else if (obj == "rad3") this.textBlock1.Text = this.forestText;
+                radioName = radio.Name;
+                if (radioName == "rad1") this.textBlock1.Text = this.addressText;
+                else if (radioName == "rad2") this.textBlock1.Text = this.landText;
+                else if (radioName == "rad3") this.textBlock1.Text = this.forestText;
                 else this.textBlock1.Text = null;
                 // Results from the previous type are cleared.
                 this.lvDataBinding.ItemsSource = new List<Land>();
